@@ -76,17 +76,15 @@ public class LineGenerator : MonoBehaviour
             // and anything else a banana.
             if (prob < trapProbability)
             {
-                // The child's world position already includes the line's position, so adding
-                // line.position offsets the object again by the line's position.
-                InstantiateTrap(child.position + line.position);  // Instanciation d'un piège à la position du noeud
+                InstantiateTrap(child.position);  // Instanciation d'un piège à la position du noeud
             }
             else if (prob < trapProbability + orangeProbability)
             {
-                InstantiateOrange(child.position + line.position);  // Instanciation d'une orange à la position du noeud
+                InstantiateOrange(child.position);  // Instanciation d'une orange à la position du noeud
             }
             else
             {
-                InstantiateBanana(child.position + line.position);  // Instanciation d'une banane à la position du noeud
+                InstantiateBanana(child.position);  // Instanciation d'une banane à la position du noeud
             }
         }
     }

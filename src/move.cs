@@ -109,9 +109,8 @@ public class move : MonoBehaviour
             if (transform.position.x <= stopPositionX)
             {
                 isMoving = false;
-                // newPosition is never assigned in this class (RestartGame uses a local of the
-                // same name), so this moves the robot to the origin.
-                transform.position = newPosition;
+                // The robot stays on the stop line, where a click restarts it.
+                transform.position = new Vector3(stopPositionX, transform.position.y, transform.position.z);
                 speedOnZAxis = 0;
                 forwardSpeedOnXAxis = 0;
 
@@ -140,7 +139,6 @@ public class move : MonoBehaviour
         // Fractions are rounded every frame, so with small steps the score can stay at zero.
         score += Mathf.RoundToInt(distanceTraveledThisFrame * scorePerUnitDistance);
 
-        // The restart teleport counts as distance here, so it adds points.
         previousPositionX = transform.position.x;
 
         // Mise à jour du score
@@ -173,6 +171,8 @@ public class move : MonoBehaviour
         // Mettre à jour la position du robot à la position souhaitée
         Vector3 newPosition = new Vector3(63f, 53f, 83);
         transform.position = newPosition;
+        // The jump back is not distance run.
+        previousPositionX = newPosition.x;
 
         // Réinitialiser d'autres variables si nécessaire
         isGameOver = false;
@@ -210,8 +210,7 @@ public class move : MonoBehaviour
 
             if (Input.GetButtonDown("Jump"))
             {
-                // sqrt(2g*h) with h = 1, so the jump peaks one unit up. velocity is never passed
-                // to Move, though.
+                // sqrt(2g*h) with h = 1, so the jump peaks one unit up.
                 velocity.y = Mathf.Sqrt(2 * gravity);
             }
         }
@@ -220,6 +219,7 @@ public class move : MonoBehaviour
             // Gravity only builds velocity.y while the robot is in the air.
             velocity.y -= gravity * Time.deltaTime;
         }
+        Cac.Move(velocity * Time.deltaTime);
     }
     private void HandleMovement()
     {
