@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 
 namespace UnityEngine
 {
@@ -40,7 +41,7 @@ namespace UnityEngine
             touching.Clear();
             frame = 0;
             Time.time = 0f;
-            PlayerPrefs.values = null;
+            PlayerPrefs.Close();
         }
 
         // The scene holds a prefab only to copy it: it never runs itself.
@@ -264,19 +265,36 @@ namespace UnityEngine
     // Kept in a file outside the repo, so that a record outlives the program; a host may point it elsewhere.
     public static class PlayerPrefs
     {
-        public static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-stand-in", "PlayerPrefs.txt");
-        internal static Dictionary<string, int> values;
+        public static string path = Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify),
+            "unity-stand-in", "PlayerPrefs.txt");
+        static Dictionary<string, int> values;
+        static FileStream file;
 
         public static int GetInt(string key, int defaultValue)
         {
             return Load().TryGetValue(key, out int value) ? value : defaultValue;
         }
 
+        // The file stays open until the engine is reset, so that a write a frame stays cheap.
         public static void SetInt(string key, int value)
         {
             Load()[key] = value;
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
-            File.WriteAllLines(path, values.Select(pair => pair.Key + "=" + pair.Value));
+            if (file == null)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
+                file = new FileStream(path, FileMode.OpenOrCreate);
+            }
+            file.SetLength(0);
+            file.Write(Encoding.UTF8.GetBytes(string.Join("\n", values.Select(pair => pair.Key + "=" + pair.Value))));
+            file.Flush();
+        }
+
+        internal static void Close()
+        {
+            file?.Dispose();
+            file = null;
+            values = null;
         }
 
         static Dictionary<string, int> Load()
