@@ -283,7 +283,7 @@ namespace UnityEngine
             if (file == null)
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
-                file = new FileStream(path, FileMode.OpenOrCreate);
+                file = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write, FileShare.ReadWrite);
             }
             file.SetLength(0);
             file.Write(Encoding.UTF8.GetBytes(string.Join("\n", values.Select(pair => pair.Key + "=" + pair.Value))));
