@@ -99,7 +99,7 @@ namespace UnityEngine
             {
                 gone.SetActive(false);
                 gone.transform.parent = null;
-                Prefab(gone);
+                Prefab(gone); // out of the scene, as a prefab is
             }
             destroyed.Clear();
         }
