@@ -64,8 +64,6 @@ public class GameScene
         scene.move.recordText = Label("Record");
         scene.move.deadText = Label("Deaths");
         scene.move.trapCollisionSound = new AudioClip { name = "trap" };
-        scene.move.forwardSpeedOnXAxis = 0f;
-        scene.move.speedOnZAxis = 0f;
         scene.move.forwardSpeedOnZAxis = 300f;
         FootMovement feet = scene.robot.AddComponent<FootMovement>();
         feet.leftFoot = Child(scene.robot, "LeftFoot", new Vector3(-0.3f, -1f, 0f));

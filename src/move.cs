@@ -13,7 +13,7 @@ public class move : MonoBehaviour
     public float speedOnXAxis;
     public float speedOnZAxis = 800f;
     public float forwardSpeedOnZAxis;
-    public float forwardSpeedOnXAxis = 800f;
+    public float forwardSpeedOnXAxis;
     public float gravity = 12f;
 
     private bool isMoving = true;
@@ -43,8 +43,7 @@ public class move : MonoBehaviour
 
         set
         {
-            // Only this setter clamps to 0..5. AddHealth, GiveHealth and RestartGame write the
-            // field directly and can go above 5.
+            // Health stays within 0..5.
             health = Mathf.Clamp(value, 0, 5);
         }
     }
@@ -137,7 +136,10 @@ public class move : MonoBehaviour
         // in a frame gives 25 points.
         float distanceTraveledThisFrame = Mathf.Abs(transform.position.x - previousPositionX);
         // Fractions are rounded every frame, so with small steps the score can stay at zero.
-        score += Mathf.RoundToInt(distanceTraveledThisFrame * scorePerUnitDistance);
+        if (!isGameOver)
+        {
+            score += Mathf.RoundToInt(distanceTraveledThisFrame * scorePerUnitDistance);
+        }
 
         previousPositionX = transform.position.x;
 
@@ -243,18 +245,15 @@ public class move : MonoBehaviour
         if (!collision.gameObject.CompareTag("Ground"))
         {
             // Réinitialiser la vélocité horizontale du robot lorsqu'il entre en collision avec un objet non identifié
+            // Jouer le son de collision, once: a trap plays it in TriggerTrap
             if (collision.gameObject.CompareTag("trap"))
             {
                 TriggerTrap(collision.gameObject);
             }
-
-            // Jouer le son de collision
-            if (trapCollisionSound != null && audioSource != null)
+            else if (trapCollisionSound != null && audioSource != null)
             {
                 audioSource.PlayOneShot(trapCollisionSound);
             }
-            // The sound plays for any collision that is not with Ground, so a trap collision also
-            // plays it inside TriggerTrap, twice in total.
             velocity.x = 0;
             velocity.z = 0;
         }
@@ -294,8 +293,7 @@ public class move : MonoBehaviour
     public void AddHealth(int amount)
     {
         Debug.Log("Adding health: " + amount);
-        // No upper limit is applied here, so health can pass 5.
-        health += amount;
+        Health += amount;
         Debug.Log("Current health: " + health);
     }
 
@@ -378,7 +376,7 @@ public class move : MonoBehaviour
  
     public void GiveHealth(int amount)
     {
-        health += amount;
+        Health += amount;
     }
    
     // Méthode pour mettre à jour l'interface utilisateur du score

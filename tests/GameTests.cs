@@ -154,8 +154,9 @@ public class GameTests
     public void Job07_OrangeGivesTwoHealthAndIsGone()
     {
         GameObject orange = Find("Orange(Clone)");
+        scene.move.ApplyDamage(3);
         Touch(orange);
-        Assert.StartsWith("Health: 7", Hud);
+        Assert.StartsWith("Health: 4", Hud);
         Assert.DoesNotContain(orange, Engine.Objects);
     }
 
@@ -165,8 +166,9 @@ public class GameTests
         GameObject banana = Find("Banana(Clone)");
         scene.robot.transform.position = new Vector3(63f, 53f, 500f);
         Engine.Step(1, KeyCode.Space);
+        scene.move.ApplyDamage(2);
         Touch(banana);
-        Assert.StartsWith("Health: 6", Hud);
+        Assert.StartsWith("Health: 4", Hud);
         Assert.Equal(1120f, scene.move.forwardSpeedOnXAxis, 2);
         Assert.False(banana.activeSelf);
         Engine.Step(300);
