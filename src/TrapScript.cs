@@ -10,8 +10,8 @@ public class TrapScript : MonoBehaviour
     public float colorResetDelay = 2.5f;
     public Material redTransparentMaterial; // Matériau rouge translucide
 
-    private Renderer[] robotRenderers; // Les rendudeuxer du robot
-    private Material[] originalMaterials; // Les matériaux originaux des rendudeuxer du robot
+    private Renderer[] robotRenderers; // Les renderers du robot
+    private Material[] originalMaterials; // Les matériaux originaux des renderers du robot
 
     private void Start()
     {
@@ -20,10 +20,10 @@ public class TrapScript : MonoBehaviour
 
         if (robot != null)
         {
-            // Stocker les rendudeuxer du robot
+            // Stocker les renderers du robot
             robotRenderers = robot.GetComponentsInChildren<Renderer>();
 
-            // Stocker les matériaux originaux des rendudeuxer du robot
+            // Stocker les matériaux originaux des renderers du robot
             originalMaterials = new Material[robotRenderers.Length];
             for (int i = 0; i < robotRenderers.Length; i++)
             {
