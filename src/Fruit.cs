@@ -29,10 +29,6 @@ public class Fruit : MonoBehaviour
         Vector3 scale = Vector3.one; // Facteur de scaling
         Vector3 rotation = Vector3.zero; // Rotation de l'objet
 
-        Vector3 position = transform.position; // Position de l'objet
-        Vector3 initialscale = transform.localScale; // Scaling initial
-        Vector3 initialrotation = transform.eulerAngles; // Rotation initiale
-
         float yValue = 20f; // Valeur de y pour l'objet
 
         float minX = 1950f; // Nouvelle valeur minimale pour la composante x
@@ -46,10 +42,6 @@ public class Fruit : MonoBehaviour
         float randomX = Random.Range(-minX, -maxX); // Nouvelle valeur de traduction en x
         // z falls between -232 and 186.
         float randomZ = Random.Range(-minZ, -maxZ); // Nouvelle valeur de traduction en z
-
-        Vector3 initialPosition = transform.position;//Position initial
-
-        Vector3 newPosition = transform.position; // Nouvelle position de l'objet
 
         // Choix de l'objet selon la valeur aléatoire
         if (randomValue >= 0f && randomValue < 0.01f)

@@ -199,8 +199,7 @@ public class move : MonoBehaviour
         Cac.Move(moveX);
 
         // Déplacement latéral avec les touches fléchées
-        float horizontalInput = 0f;
-        horizontalInput = Input.GetAxis("Horizontal");
+        float horizontalInput = Input.GetAxis("Horizontal");
         Vector3 horizontalMove = transform.right * horizontalInput * speedOnZAxis * Time.deltaTime;
         Cac.Move(horizontalMove);
     }
