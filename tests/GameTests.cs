@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/jobs.md, each played through the scene that the example builds.
+// One test a job of the game, each played through the scene that the example builds.
 public class GameTests
 {
     readonly StringWriter output = new StringWriter();
@@ -55,7 +55,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job01_RobotWaitsForTheStartThenRunsAndLaterPressesChangeNothing()
+    public void RobotWaitsForTheStartThenRunsAndLaterPressesChangeNothing()
     {
         Engine.Step(30);
         Assert.Equal(63f, Robot.x);
@@ -71,7 +71,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job02_RobotRunsSteersAndStopsOnTheLineWhereDeathsGoBackToZero()
+    public void RobotRunsSteersAndStopsOnTheLineWhereDeathsGoBackToZero()
     {
         scene.move.ApplyDamage(5);
         Engine.Step(1, KeyCode.Mouse0);
@@ -90,7 +90,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job03_JumpLiftsTheRobotAndGravityBringsItBack()
+    public void JumpLiftsTheRobotAndGravityBringsItBack()
     {
         Engine.Step(200);
         Assert.Equal(0f, Robot.y);
@@ -107,7 +107,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job04_ScoreIsTenPointsAUnitAndTheRecordOutlivesTheProgram()
+    public void ScoreIsTenPointsAUnitAndTheRecordOutlivesTheProgram()
     {
         scene.robot.transform.position = new Vector3(63f, 53f, 500f);
         Engine.Step(60, KeyCode.Space);
@@ -119,13 +119,13 @@ public class GameTests
     }
 
     [Fact]
-    public void Job05_HudShowsFourLabels()
+    public void HudShowsFourLabels()
     {
         Assert.Equal("Health: 5 | Score: 0 | Record: 0 | Morts: 0", Hud);
     }
 
     [Fact]
-    public void Job06_TrapsHurtTintAndSoundUntilTheRobotDiesAndStops()
+    public void TrapsHurtTintAndSoundUntilTheRobotDiesAndStops()
     {
         GameObject trap = Engine.Objects.First(o => o.CompareTag("trap"));
         Material skin = scene.robot.GetComponent<Renderer>().material;
@@ -151,7 +151,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job07_OrangeGivesTwoHealthAndIsGone()
+    public void OrangeGivesTwoHealthAndIsGone()
     {
         GameObject orange = Find("Orange(Clone)");
         scene.move.ApplyDamage(3);
@@ -161,7 +161,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job08_BananaGivesHealthAndSpeedForFiveSecondsThenHides()
+    public void BananaGivesHealthAndSpeedForFiveSecondsThenHides()
     {
         GameObject banana = Find("Banana(Clone)");
         scene.robot.transform.position = new Vector3(63f, 53f, 500f);
@@ -176,7 +176,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job09_ClickRestartsOnlyAfterTheStopLine()
+    public void ClickRestartsOnlyAfterTheStopLine()
     {
         NearStopLine();
         Engine.Step(1, KeyCode.Space);
@@ -190,7 +190,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job10_LinesAreThirtyApartWithOnePickupOnEachSlot()
+    public void LinesAreThirtyApartWithOnePickupOnEachSlot()
     {
         GameObject[] lines = Engine.Objects.Where(o => o.name == "Line(Clone)").ToArray();
         Assert.Equal(new[] { 0f, -30f, -60f, -90f, -120f }, lines.Select(l => l.transform.position.x));
@@ -202,7 +202,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job11_FruitPlaceholderIsReplacedSomewhereOnTheTrack()
+    public void FruitPlaceholderIsReplacedSomewhereOnTheTrack()
     {
         Assert.DoesNotContain(Engine.Objects, o => o.name == "Fruit");
         Vector3 spot = Engine.Objects.Single(o => o.transform.localScale.x < 1000f && o.GetComponent<Collider>() is BoxCollider).transform.position;
@@ -211,7 +211,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job12_CameraKeepsItsOffsetAndLooksAtTheRobot()
+    public void CameraKeepsItsOffsetAndLooksAtTheRobot()
     {
         Engine.Step(20, KeyCode.Space, KeyCode.LeftArrow);
         Transform view = Find("Main Camera").transform;
@@ -222,14 +222,14 @@ public class GameTests
     }
 
     [Fact]
-    public void Job13_MusicLoopsFromTheFirstFrameOnAnAddedSource()
+    public void MusicLoopsFromTheFirstFrameOnAnAddedSource()
     {
         Assert.Contains("[sound] music (loop)", output.ToString());
         Assert.True(Find("Music").GetComponent<AudioSource>().loop);
     }
 
     [Fact]
-    public void Job14_FeetSwingInOppositePhase()
+    public void FeetSwingInOppositePhase()
     {
         FootMovement feet = scene.robot.GetComponent<FootMovement>();
         Engine.Step(10);
@@ -240,7 +240,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job15_OnlyRespawnAndFinishObjectsSpin()
+    public void OnlyRespawnAndFinishObjectsSpin()
     {
         GameObject orange = Find("Orange(Clone)");
         GameObject banana = Find("Banana(Clone)");
@@ -257,7 +257,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job16_PhysicsRunnerIsPushedForwardAndSteered()
+    public void PhysicsRunnerIsPushedForwardAndSteered()
     {
         GameObject runner = Find("CodeRobot");
         Engine.Step(60);
@@ -268,7 +268,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job17_TankMovesAlongItsFacingTurnsAndJumps()
+    public void TankMovesAlongItsFacingTurnsAndJumps()
     {
         Transform tank = Find("TankRobot").transform;
         Engine.Step(30, KeyCode.UpArrow);
@@ -282,7 +282,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job18_FrameScoreCountsSavesItsRecordAndStopsAfterGameOver()
+    public void FrameScoreCountsSavesItsRecordAndStopsAfterGameOver()
     {
         Engine.Step(59);
         Assert.Equal("Score: 60", scene.scoreManager.scoreText.text);
